@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class NPCAttackSMB : StateMachineBehaviour
+{
+	public override void OnStateEnter (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+	{
+		// SendMessage requires a receiver by default and logs an error when none handles
+		// "Method1".
+		animator.SendMessage("Method1");
+	}
+
+	public override void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+	{
+		// Leaving the attack state stops every coroutine on the parent fish, including its
+		// range-check loop and state timer.
+		animator.GetComponentInParent<NPCBehaviour>().StopAllCoroutines();
+	}
+}
