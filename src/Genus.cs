@@ -1,0 +1,7 @@
+public enum Genus
+{
+    Fish,
+    Shark,
+    Orka,
+    Whale
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Prey sizes, smallest first; StaticData's per-species tables follow this order.
+/// </summary>
+public enum Species
+{
+    Small,
+    Medium,
+    Large,
+    Huge
+}
