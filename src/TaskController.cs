@@ -160,7 +160,10 @@ public class TaskController : MonoBehaviour
     public void SetTask(int ID)
     {
         current_task = new Task(tasks[ID]);
-        Progress();
+        if (current_task.taskAction == TaskAction.GainExp)
+            ProgressExp();
+        else
+            Progress();
         popup.Show(current_task.description, 2f);
     }
 

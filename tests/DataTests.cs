@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class DataTests
+{
+    public DataTests()
+    {
+        Fresh.Start();
+        Engine.RegisterScene("Empty", () => { });
+        Engine.LoadScene("Empty");
+    }
+
+    [Fact]
+    public void TheMissionsFileParsesIntoAMissionPerLevel()
+    {
+        var controller = new GameObject("Tasks").AddComponent<TaskController>();
+        controller.Mission = new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Missions.csv")));
+        controller.Parse();
+
+        Assert.Equal(StaticData.MaxLevel + 1, controller.tasks.Count);
+        Task catching = controller.tasks[10];
+        Assert.Equal(TaskAction.Catch, catching.taskAction);
+        Assert.Equal("Catch 7 small, 3 medium and 1 large preys", catching.description);
+        Assert.Equal(new[] { (Species.Small, 7), (Species.Medium, 3), (Species.Large, 1) }, catching.task_keys_values.Select(p => (p.task_key, p.value)));
+        Task exp = controller.tasks[3];
+        Assert.Equal((TaskAction.GainExp, 750, 0), (exp.taskAction, exp.NeedExp, exp.task_keys_values.Count));
+    }
+
+    [Fact]
+    public void SounderPlaysAShippedClip()
+    {
+        Sounder sounder = new GameObject("Sounder").AddComponent<Sounder>();
+        sounder.Play("event");
+        Assert.Contains(sounder.GetComponentsInChildren<AudioSource>(), s => s.clip.name == "event" && s.isPlaying);
+        Assert.True(sounder.IsPlaying("event"));
+    }
+}
