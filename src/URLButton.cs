@@ -14,7 +14,7 @@ public class URLButton : MonoBehaviour
 
     private void SetCompanyName()
     {
-        var key = bundle.Substring(0, 15);
+        var key = bundle.Substring(0, bundle.IndexOf('.', 4));
         switch (key)
         {
             case "com.evrotro":

@@ -14,12 +14,14 @@ static class Fresh
 {
     public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "spearfishing-prefs-" + Environment.ProcessId + ".txt");
 
-    public static void Start()
+    /// <summary>With keepPrefs, a new run that finds what the last one saved.</summary>
+    public static void Start(bool keepPrefs = false)
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Prefs);
-        PlayerPrefs.DeleteAll();
+        if (!keepPrefs) PlayerPrefs.DeleteAll();
         typeof(StaticData).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(StaticData).GetProperty("Exp").SetValue(null, 0);
+        typeof(StaticData).GetProperty("Gold").SetValue(null, 0);
         StaticData.MissionLevel = 1;
         StaticData.TutorialCompleted = false;
         StaticData.ShowedCrosPromo = false;

@@ -32,8 +32,9 @@ namespace UnityEngine
             if (obj) Engine.DestroyNow(obj);
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed).OfType<T>().ToArray();
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original);
     }
