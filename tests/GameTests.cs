@@ -87,6 +87,9 @@ public class GameTests
         Assert.Equal((false, true), (Find<Button>("Forw").interactable, Find<Button>("Prew").interactable));
         Do("click Prew");
         Assert.Equal((true, true), (Find<Button>("Forw").interactable, Find<Button>("Prew").interactable));
+        Assert.Equal(0f, Time.timeScale);
+        Do("click Back");
+        Assert.Equal((1f, null), (Time.timeScale, Find<Button>("Forw")));
     }
 
     [Fact]
@@ -100,6 +103,20 @@ public class GameTests
         Assert.Equal("Gold: +20\nExp: +100 ", Shown("InfoText"));
         Assert.Equal("20", Shown("Gold"));
         Assert.Equal("(1/2) Small preys", Shown("Task"));
+    }
+
+    [Fact]
+    public void HarpoonAndExpMissionsCountByTheirAction()
+    {
+        Mission(2);
+        Ahead(Genus.Fish, Species.Small, 10);
+        Shoot();
+        Assert.Equal("(1/3) Small preys", Shown("Task"));
+
+        Mission(3);
+        Ahead(Genus.Fish, Species.Small, 10);
+        Shoot();
+        Assert.Equal("(100/750) ", Shown("Task"));
     }
 
     [Fact]
@@ -155,7 +172,9 @@ public class GameTests
     public void ShopBuysATierWithEnoughGold()
     {
         Mission(1);
-        Do("click Right");
+        Do("click Left");
+        Assert.Equal(("Moby Dick Buster", "1000"), (Shown("ItemName"), Shown("ItemPrice")));
+        Do("click Right", "click Right");
         Assert.Equal(("480", false), (Shown("ItemPrice"), Find<Button>("Buy").interactable));
 
         Do("click AddGold", "click Harpoon", "click Gun", "click Right", "click Buy");
@@ -168,7 +187,9 @@ public class GameTests
     public void UpgradeBoxRaisesAStat()
     {
         Mission(1);
-        Do("click AddGold", "click Upgrades", "click UpgradePenetration");
+        Do("click Upgrades", "click UpgradePenetration");
+        Assert.Equal(1, StaticData.StatLevels[StatType.Penetration]);
+        Do("click AddGold", "click UpgradePenetration");
         Assert.Equal(2, StaticData.StatLevels[StatType.Penetration]);
         Assert.Equal((10000 - 180).ToString(), Shown("UpgradeGold"));
         Assert.Equal("240", Shown("PenetrationPrice"));

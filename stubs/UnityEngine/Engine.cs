@@ -38,6 +38,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             destroys.Clear();
+            advanced.Clear();
             Scene = name;
             building = true;
             try { scenes[name](); }

@@ -280,7 +280,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
