@@ -55,6 +55,12 @@ public class GameTests
 
     void Shoot() => Do("down Shoot", "up Shoot", "wait 3");
 
+    void CatchSmallFishAhead()
+    {
+        Ahead(Genus.Fish, Species.Small, 10);
+        Shoot();
+    }
+
     [Fact]
     public void TheMenuOpensLevelsUpToTheHighestAndLoadsTheOneClicked()
     {
@@ -97,8 +103,7 @@ public class GameTests
     {
         Do("click Play", "click 1");
         BotController.Instance.keys = new[] { "Fish" };
-        Ahead(Genus.Fish, Species.Small, 10);
-        Shoot();
+        CatchSmallFishAhead();
         Assert.Equal((20, 100), (StaticData.Gold, StaticData.Exp));
         Assert.Equal("Gold: +20\nExp: +100 ", Shown("InfoText"));
         Assert.Equal("20", Shown("Gold"));
@@ -109,13 +114,11 @@ public class GameTests
     public void HarpoonAndExpMissionsCountByTheirAction()
     {
         Mission(2);
-        Ahead(Genus.Fish, Species.Small, 10);
-        Shoot();
+        CatchSmallFishAhead();
         Assert.Equal("(1/3) Small preys", Shown("Task"));
 
         Mission(3);
-        Ahead(Genus.Fish, Species.Small, 10);
-        Shoot();
+        CatchSmallFishAhead();
         Assert.Equal("(100/750) ", Shown("Task"));
     }
 
@@ -125,8 +128,7 @@ public class GameTests
         Mission(1);
         for (int i = 0; i < 2; i++)
         {
-            Ahead(Genus.Fish, Species.Small, 10);
-            Shoot();
+            CatchSmallFishAhead();
         }
         Do("wait 2");
         Assert.True(Main.win_screen.gameObject.activeSelf);
