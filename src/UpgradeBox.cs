@@ -38,8 +38,8 @@ public class UpgradeBox : MonoBehaviour
 
         foreach (var item in items)
         {
-            // Assumes 10 levels fill the slider.
-            float percentage = StaticData.StatLevels[item.Key] / 10f;
+            // Five levels fill the slider, the last tier of StaticData's tables.
+            float percentage = StaticData.StatLevels[item.Key] / 5f;
             item.Value.SetValue(percentage, StaticData.GetUpgradePrice(item.Key));
         }
 

@@ -9,7 +9,7 @@ public class UpgradeItem : MonoBehaviour
 
     public void SetValue(float percentage, int price)
     {
-        // An exact float comparison: the button hides only when the level is exactly 10 of 10.
+        // An exact float comparison: the button hides only when the level is exactly 5 of 5.
         if (percentage == 1f)
             button.SetActive(false);
         else

@@ -198,6 +198,20 @@ public class GameTests
     }
 
     [Fact]
+    public void UpgradeBoxStopsAtTheLastTier()
+    {
+        Mission(1);
+        Do("click AddGold", "click Upgrades");
+        for (int i = 0; i < 5; i++) Do("click UpgradeRange");
+        Assert.Equal(5, StaticData.StatLevels[StatType.Range]);
+        Assert.Null(Find<Button>("UpgradeRange"));
+        Assert.Equal(10000 - 250 - 480 - 670 - 820, StaticData.Gold);
+        Do("click CloseUpgrades");
+        CatchSmallFishAhead();
+        Assert.Equal("(1/2) Small preys", Shown("Task"));
+    }
+
+    [Fact]
     public void EarnAddsAHundredGold()
     {
         Mission(1);
