@@ -30,6 +30,23 @@ public class DataTests
     }
 
     [Fact]
+    public void CsvLookupsUseEachMatchingCellAndColumnLetters()
+    {
+        CSVTool.CSV table = new GameObject("Table").AddComponent<CSVTool.CSV>();
+        table.Parse("Name,Count,Count,Exp\nSmall,1,2,10\nMedium,3,4,20\nSmall,5,6,30");
+        Assert.Equal(new[] { "1 3 5", "2 4 6" }, table.GetRowsByName("Count").Select(r => string.Join(" ", r.Select(c => c.Value))));
+        Assert.Equal(new[] { "3", "4" }, table.Intersections("Count", "Medium").Select(c => c.Value));
+        Assert.Equal(new[] { "10", "30" }, table.Intersections("Exp", "Small").Select(c => c.Value));
+
+        CSVTool.CSV sub = table.GetSubTable("B2", "C3");
+        Assert.True(sub.gameObject);
+        Assert.Equal("4", sub["C3"].Value);
+
+        table.Parse(string.Join(",", Enumerable.Range(0, 28)));
+        Assert.Equal("27", table["AB1"].Value);
+    }
+
+    [Fact]
     public void SounderPlaysAShippedClip()
     {
         Sounder sounder = new GameObject("Sounder").AddComponent<Sounder>();

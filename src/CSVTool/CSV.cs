@@ -38,7 +38,9 @@ namespace CSVTool
                     string a = "A";
                     string n = "1";
 
-                    a = Convert.ToChar((int)(65 + coordinate.x)).ToString();
+                    a = string.Empty;
+                    for (int col = (int)coordinate.x; col >= 0; col = col / 26 - 1)
+                        a = Convert.ToChar(65 + col % 26) + a;
                     n = (coordinate.y + 1).ToString();
                     Adress = a + n;
                     return (a + n);
@@ -214,7 +216,6 @@ namespace CSVTool
         public List<Cell> GetRowByCell(Cell StartCell, bool FindToEnd = true)
         {
             List<Cell> result = new List<Cell>();
-            StartCell = FindFirst(StartCell.Value);
             Cell temp = GetDownCell(StartCell);
             while (temp != null)
             {
@@ -414,7 +415,8 @@ namespace CSVTool
             {
                 result = Intersection(A, B[0]);
             }
-            Debug.LogError("Dublication Data, Please ...");
+            else if (A != null && B != null)
+                Debug.LogError("Dublication Data, Please ...");
 
             return result;
         }
@@ -425,7 +427,7 @@ namespace CSVTool
 
             foreach (Cell cell in Row)
             {
-                if (cell.coordinate.x == CellInLine.coordinate.x)
+                if (cell.coordinate.y < CellInLine.coordinate.y)
                 {
                     result.Add(Intersection(cell, CellInLine));
                 }
@@ -440,9 +442,9 @@ namespace CSVTool
 
             foreach (Cell cell in Line)
             {
-                if (cell.coordinate.x == CellInRow.coordinate.x)
+                if (cell.coordinate.y > CellInRow.coordinate.y)
                 {
-                    result.Add(Intersection(cell, CellInRow));
+                    result.Add(Intersection(CellInRow, cell));
                 }
             }
 
@@ -520,10 +522,9 @@ namespace CSVTool
             int char_num = 0;
             for (int i = 0; i < char_str.Length; i++)
             {
-                char_num += Convert.ToInt32(char_str[i]) - 65;
-                if (i > 0)
-                    char_num += 26 % i;
+                char_num = char_num * 26 + Convert.ToInt32(char_str[i]) - 64;
             }
+            char_num--;
 
             string num_str = Regex.Match(Adress, "[0-9]+").Value;
             int num_num = int.Parse(num_str) - 1;
@@ -549,7 +550,7 @@ namespace CSVTool
         /// </summary>
         public CSV GetSubTable(Vector2 start, Vector2 end)
         {
-            CSV res = new CSV();
+            CSV res = new GameObject("CSV").AddComponent<CSV>();
             res.Rows = new Dictionary<int, List<Cell>>();
             res.Lines = new Dictionary<int, List<Cell>>();
             Debug.LogFormat("{0}:{1}", start, end);
