@@ -78,7 +78,7 @@ public class BotController : MonoBehaviour
         while (true)
         {
             yield return wfs;
-            for (int a = 0; a < objects_spawned.Count; a++)
+            for (int a = objects_spawned.Count - 1; a >= 0; a--)
             {
                     // destroy_radius_sqr is compared with a squared distance, so a 300-unit cull
                     // radius needs 90000 here.

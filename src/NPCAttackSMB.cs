@@ -11,8 +11,8 @@ public class NPCAttackSMB : StateMachineBehaviour
 
 	public override void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
-		// Leaving the attack state stops every coroutine on the parent fish, including its
-		// range-check loop and state timer.
-		animator.GetComponentInParent<NPCBehaviour>().StopAllCoroutines();
+		// Leaving the attack state stops the parent fish's attack cooldown; its range-check loop
+		// and state timer go on.
+		animator.GetComponentInParent<NPCBehaviour>().StopCoroutine("cr_AttackCD");
 	}
 }

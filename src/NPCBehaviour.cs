@@ -147,7 +147,7 @@ public class NPCBehaviour : Mono3DBehaviour
 	private void OnCollisionEnter (Collision col)
 	{
 		if(col.collider != null && col.collider.tag != "Player")
-			target_rotation.eulerAngles = new Vector3 (target_rotation.eulerAngles.x, target_rotation.eulerAngles.y - 180, target_rotation.eulerAngles.z);
+			direction = -direction;
 	}
 
 	private IEnumerator cr_StateTimer ()
@@ -214,7 +214,7 @@ public class NPCBehaviour : Mono3DBehaviour
 
 	public void Attack()
 	{
-		StartCoroutine(cr_AttackCD());
+		StartCoroutine("cr_AttackCD");
 	}
 	
 	private IEnumerator cr_AttackCD ()

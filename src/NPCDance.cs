@@ -41,7 +41,6 @@ public class NPCDance : MonoBehaviour {
 		MyTransform.rotation = Quaternion.Euler (0, MyTransform.eulerAngles.y, 0);
 		var s = speed * Time.fixedDeltaTime;
 		var d = (target.position - MyTransform.position).normalized;
-		// The Vector2 cast drops the z component, and Translate applies the rest in local space.
-		MyTransform.Translate((Vector2)(d * s));
+		MyTransform.position += d * s;
 	}
 }

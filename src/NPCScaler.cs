@@ -13,6 +13,11 @@ public class NPCScaler : MonoBehaviour
         npc = GetComponent<NPCBehaviour>();
     }
 
+    private void Awake()
+    {
+        npc = GetComponent<NPCBehaviour>();
+    }
+
     /// <summary>
     /// Runs in edit mode too, so Scale is applied live.
     /// </summary>

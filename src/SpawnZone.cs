@@ -66,14 +66,16 @@ public class SpawnZone : MonoBehaviour
 	private Vector3 GetRndSpawnPosition ()
 	{
 		// Picks a point within spawn_radius of the zone, 100 above it, and casts 500 down against
-		// layer_mask. On a miss, hit.point stays the zero vector, so the object lands at the world
-		// origin.
+		// layer_mask. On a miss, the object goes to that point at the zone's own height.
 		var v = Random.insideUnitCircle * spawn_radius;
 		var p = new Vector3 (v.x, _aux_height, v.y) + transform.position;
 
 		var hit = new RaycastHit();
 		var ray = new Ray(p, -Vector3.up);
-		Physics.Raycast(ray, out hit, 500f, (int)layer_mask);
+		if(!Physics.Raycast(ray, out hit, 500f, (int)layer_mask))
+		{
+			return p - Vector3.up * _aux_height;
+		}
 		return hit.point;
 	}
 

@@ -164,6 +164,14 @@ public class GameTests
     public void AnAggressiveFishThatReachesThePlayerEndsTheRun()
     {
         Mission(1, sharks: true);
+        NPCBehaviour shark = Ahead(Genus.Shark, Species.Small, 7);
+        Do("wait 0.2");
+        shark.position -= Main.player.trans.forward * 40;
+        shark.mobility = 1;
+        Vector3 heading = shark.direction;
+        Do("wait 5");
+        Assert.NotEqual(heading, shark.direction);
+
         Ahead(Genus.Shark, Species.Small, 6);
         Do("wait 3");
         Assert.True(Main.lose_screen.activeSelf);

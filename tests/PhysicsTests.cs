@@ -141,6 +141,25 @@ public class PhysicsTests
     }
 
     [Fact]
+    public void AWalkingFishTurnsBackFromAWall()
+    {
+        main.water = new GameObject("Water").transform;
+        main.water.position = new Vector3(0, 200, 0);
+        Box("Wall", new Vector3(30, 0, 10), new Vector3(20, 20, 1));
+        NPCBehaviour fish = Fish(new Vector3(30, 0, 0));
+        fish.walk_speed = fish.rotation_speed = 2;
+        fish.min_state_time = fish.max_state_time = 100;
+        fish.Init();
+        fish.SetState(NPCBehaviour.States.Walk);
+        fish.direction = Vector3.forward;
+
+        Engine.Run(12f);
+
+        Assert.Equal(-Vector3.forward, fish.direction);
+        Assert.True(fish.position.z < 0);
+    }
+
+    [Fact]
     public void ABarrierStopsThePlayerAndTellsTheLevelItOpensFrom()
     {
         main.Bariers = Enumerable.Range(0, 5).Select(i => new GameObject("Barrier" + i).transform).ToArray();

@@ -159,10 +159,20 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine c = StartCoroutine((IEnumerator)Engine.Call(this, methodName));
+            if (c != null) c.method = methodName;
+            return c;
+        }
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in routines.Where(c => c.routine == routine)) c.done = true;
+        }
+        /// <summary>Stops the coroutines started by that method's name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in routines.Where(c => c.method == methodName)) c.done = true;
         }
         public void StopAllCoroutines()
         {
@@ -176,6 +186,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal bool done;
         internal object wait;
         internal float resumeAt;
