@@ -335,6 +335,7 @@ public class StaticData
         Gold = PlayerPrefs.GetInt("Gold");
         PlayerLevel = PlayerPrefs.GetInt("PlayerLevel");
         HigestLevel = PlayerPrefs.GetInt("HigestLevel");
+        MissionLevel = PlayerPrefs.GetInt("MissionLevel");
         TutorialCompleted = (PlayerPrefs.GetInt("TutorialCompleted") == 1);
         StatLevels[StatType.Range] = PlayerPrefs.GetInt("RangeLevel");
         StatLevels[StatType.Penetration] = PlayerPrefs.GetInt("PenetrationLevel");

@@ -53,7 +53,7 @@ public class TaskCheck : MonoBehaviour
     {
         current+= exp;
         task.text = string.Format("({0}/{1}) ", current, total, description);
-        if(current == total)
+        if(current >= total)
         {
             Close();
         }

@@ -129,9 +129,9 @@ public class TaskController : MonoBehaviour
     {
         if (current_task.taskAction == TaskAction.GainExp)
         {
-            // Returns at once if the exp target is already 0, so OnComplete is not raised a second
-            // time.
-            if (current_task.NeedExp == 0)
+            // Returns at once if the exp target is already reached, so OnComplete is not raised a
+            // second time.
+            if (current_task.NeedExp <= 0)
                 return;
             int modifier = StaticData.GetExp(obj.specie);
             taskBox.ProgressTaskExp(modifier);

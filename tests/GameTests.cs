@@ -120,6 +120,20 @@ public class GameTests
         Mission(3);
         CatchSmallFishAhead();
         Assert.Equal("(100/750) ", Shown("Task"));
+
+        StaticData.StatLevels[StatType.Penetration] = StaticData.StatLevels[StatType.Durability] = 5;
+        int completions = 0;
+        Main.task_controller.OnComplete += () => completions++;
+        for (int i = 0; i < 4; i++)
+        {
+            Ahead(Genus.Fish, Species.Medium, 10);
+            Shoot();
+        }
+        Assert.Null(Find<Text>("Task"));
+        Do("wait 3", "click Play");
+        Ahead(Genus.Fish, Species.Medium, 10);
+        Shoot();
+        Assert.Equal(1, completions);
     }
 
     [Fact]
