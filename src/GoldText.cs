@@ -19,4 +19,9 @@ public class GoldText : MonoBehaviour {
             text.text = StaticData.Gold.ToString();
         }
     }
+
+    void OnDestroy()
+    {
+        StaticData.OnGoldChanged -= UpdateGoldTextValue;
+    }
 }

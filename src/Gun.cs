@@ -144,7 +144,7 @@ public class Gun : MonoBehaviour {
         Sounder.Instance.Play("harpoon shoot");
         aim = false;
         LineObj.SetActive(true);
-        Ray rayForward = new Ray((transform.parent.position + Vector3.forward * StartPoint.localPosition.z), transform.parent.forward);
+        Ray rayForward = new Ray((transform.parent.position + transform.parent.forward * StartPoint.localPosition.z), transform.parent.forward);
         RaycastHit hit = new RaycastHit();
         Physics.Raycast(rayForward, out hit, MaxLineDistance);
         if (hit.collider && hit.collider.gameObject.CompareTag("Fish"))
@@ -177,7 +177,7 @@ public class Gun : MonoBehaviour {
                 Ammo.GetComponent<Renderer>().enabled = false;
                 FishTarget = null;
             }
-        } else if (!isHaveDistance)
+        } else if (FishTarget && !isHaveDistance)
         {
             FishTarget = null;
             MainConroller.Instance.popup.Show("You need a stronger harpoon gun", 2f);

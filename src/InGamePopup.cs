@@ -20,9 +20,9 @@ public class InGamePopup : MonoBehaviour
         color = col;
         // A ttl of 0 means use the default TTL.
         special_ttl = ttl == 0f ? TTL : ttl;
+        gameObject.SetActive(true);
         StartCoroutine("cr_Flash");
         text.GetComponent<Renderer>().sortingOrder = 10;
-        gameObject.SetActive(true);
     }
 
     /// <summary>

@@ -43,6 +43,12 @@ public class Line : MonoBehaviour
 
 	void SetMaterial()
 	{
+		RLine.sharedMaterial = currentMaterial;
 		myMaterial = RLine.sharedMaterial;
+	}
+
+	void OnDestroy()
+	{
+		StaticData.OnStatsChange -= SetMaterial;
 	}
 }

@@ -63,9 +63,9 @@ public class MenuController : MonoBehaviour
         Spacing = glg.spacing.x;
         glg.padding.left = (int)Spacing / 2;
         glg.padding.right = (int)Spacing / 2;
-        // Width of one block per full group. Integer division drops a partial final group, so 40
-        // levels in groups of 15 gives width for 2 blocks.
-        LVLlen.x = (GLG_Block.cellSize.x * GLG_Block.constraintCount + Spacing) * (CountLevels / CountInGroup);
+        // Width of one block per group, a partial final group included, so 40 levels in groups of
+        // 15 gives width for 3 blocks.
+        LVLlen.x = (GLG_Block.cellSize.x * GLG_Block.constraintCount + Spacing) * ((CountLevels + CountInGroup - 1) / CountInGroup);
         Levels.sizeDelta = LVLlen;
         Vector2 pos = Levels.anchoredPosition;
         // The scroll starts at half the content width.

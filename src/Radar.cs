@@ -45,8 +45,8 @@ public class Radar : MonoBehaviour
 		{
 			radarObjects[i].color = cl_Alpha;
 		}
-		// Uses at most max_objects - 1 NPC slots, and stops when fewer NPCs are spawned.
-		for (int i = 1; i < BotCtrl.max_objects; i++)
+		// Uses at most max_objects NPC slots, and stops when fewer NPCs are spawned.
+		for (int i = 1; i <= BotCtrl.max_objects; i++)
 		{
 			if (npces.Count < i)
 			{
@@ -65,8 +65,8 @@ public class Radar : MonoBehaviour
 				else if (BotObj.genus == Genus.Shark || BotObj.genus == Genus.Orka)
 				{
 					radarObjects[i].color = Color.red;
-					radarObjects[i].Agro = BotObj.Agrro;
 				}
+				radarObjects[i].Agro = BotObj.Agrro;
 				ScaleFactor = (R * R) / MaxSizeMark;
 				// Marks grow as NPCs get closer, clamped between MinSizeMark and MaxSizeMark.
 				radarObjects[i].Size = Mathf.Clamp(((R * R) - dist.sqrMagnitude) / ScaleFactor, MinSizeMark, MaxSizeMark);
@@ -74,6 +74,7 @@ public class Radar : MonoBehaviour
 			else
 			{
 				radarObjects[i].color = cl_Alpha;
+				radarObjects[i].Agro = false;
 			}
 			// World x and z map to radar x and y; out-of-range marks are still placed but
 			// transparent.

@@ -56,6 +56,7 @@ public class TutorialController : MonoBehaviour
 
     Transform previous_parent;
     int previous_sibling_index;
+    int button_frame = -1;
 
     /// <summary>
     /// Runs again on every Show, so the step list is rebuilt from the current inspector arrays.
@@ -226,7 +227,8 @@ public class TutorialController : MonoBehaviour
     {
         // Screen clicks are ignored while a step needs its highlighted button to be pressed
         // instead.
-        if (Input.GetMouseButtonUp(0) && clicker.enabled)
+        // A release that pressed the step's highlighted button has already advanced it.
+        if (Input.GetMouseButtonUp(0) && clicker.enabled && button_frame != Time.frameCount)
             OnClick();
     }
 
@@ -276,6 +278,7 @@ public class TutorialController : MonoBehaviour
             Button b = t_step.refered_object.GetComponent<Button>();
             b.onClick.RemoveListener(OnClick);
             clicker.enabled = true;
+            button_frame = Time.frameCount;
         }
     }
 

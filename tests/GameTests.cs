@@ -217,6 +217,15 @@ public class GameTests
         Assert.Equal(2, StaticData.StatLevels[StatType.Penetration]);
         Assert.Equal((10000 - 180).ToString(), Shown("UpgradeGold"));
         Assert.Equal("240", Shown("PenetrationPrice"));
+
+        Do("click CloseUpgrades");
+        CatchSmallFishAhead();
+        Do("click Restart");
+        BotController.Instance.keys = new[] { "Fish" };
+        CatchSmallFishAhead();
+        Do("click Upgrades", "click UpgradePenetration");
+        Assert.Equal(3, StaticData.StatLevels[StatType.Penetration]);
+        Assert.All(StaticData.OnStatsChange.GetInvocationList(), handler => Assert.True((UnityEngine.Object)handler.Target));
     }
 
     [Fact]

@@ -67,7 +67,7 @@ namespace UnityEngine
         /// <summary>One frame: Start, fixed updates and physics as scaled time allows, coroutines, Invokes, Update, animators.</summary>
         public static void Step()
         {
-            frame++;
+            Time.frameCount = ++frame;
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour b in Live().Where(b => !b.started))
@@ -205,8 +205,12 @@ namespace UnityEngine
 
         static void Kill(Component c)
         {
+            if (c is MonoBehaviour b)
+            {
+                b.StopAllCoroutines();
+                if (b.awoken) Send(b, "OnDestroy");
+            }
             c.destroyed = true;
-            if (c is MonoBehaviour b) b.StopAllCoroutines();
         }
 
         static MethodInfo Method(Type type, string name)

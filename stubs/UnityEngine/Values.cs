@@ -228,6 +228,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; internal set; }
+        public static int frameCount { get; internal set; }
         /// <summary>Scaled time since the run began.</summary>
         public static float time { get; internal set; }
     }
