@@ -226,7 +226,7 @@ public class BotController : MonoBehaviour
 
             Ray ray = new Ray(origin, -Vector3.up);
 
-            Physics.Raycast(ray, out hit, 800f, (int)layer_mask);
+            Physics.Raycast(ray, out hit, 800f, layer_mask);
 
             // Second ray starts at the first hit and measures the clear depth beneath it.
             Ray rayDown = new Ray(hit.point, -Vector3.up);

@@ -28,6 +28,6 @@ public class ConfineBot : MonoBehaviour
 
     bool PlayerIsNear(float radius)
     {
-        return Vector3.Distance(transform.position, MainConroller.Instance.player.position) < radius ? true : false;
+        return Vector3.Distance(transform.position, MainConroller.Instance.player.position) < radius;
     }
 }

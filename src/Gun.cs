@@ -149,7 +149,7 @@ public class Gun : MonoBehaviour {
         Physics.Raycast(rayForward, out hit, MaxLineDistance);
         if (hit.collider && hit.collider.gameObject.CompareTag("Fish"))
         {
-            FishTarget = hit.collider.transform.GetComponent<NPCBehaviour>();
+            FishTarget = hit.collider.GetComponent<NPCBehaviour>();
         }
         Ammo.transform.parent = null;
         Ammo.isKinematic = false;
@@ -219,7 +219,7 @@ public class Gun : MonoBehaviour {
                 Ammo.transform.DetachChildren();
                 if (FishTarget)
                 {
-                    FishTarget.GetComponent<NPCBehaviour>().SetState(NPCBehaviour.States.Walk);
+                    FishTarget.SetState(NPCBehaviour.States.Walk);
                 }
                 Sounder.Instance.Play("torn line");
                 MainConroller.Instance.popup.Show("You need thicker line for bigger prey", 2f);

@@ -11,7 +11,7 @@ public class LevelProgress : MonoBehaviour
     {
         Level.text = string.Format("{0} lvl", StaticData.PlayerLevel);
         // Float division: 30 of 120 exp fills 0.25, where integer division would give 0.
-        float fill = (float)(StaticData.Exp) / (float)(StaticData.NeedExp);
+        float fill = (float)StaticData.Exp / StaticData.NeedExp;
         ExpiriensPoints.text = string.Format("{0}/{1} ", StaticData.Exp, StaticData.NeedExp);
         progress.value = fill;
     }

@@ -51,7 +51,7 @@ public class MenuController : MonoBehaviour
         GLG_Block.transform.localScale = Vector3.one;
         GLG_Block.name = "Block_1";
 
-        Vector2 LVLlen = Levels.GetComponent<RectTransform>().sizeDelta; 
+        Vector2 LVLlen = Levels.sizeDelta; 
 
         if (!StaticData.ShowedCrosPromo)
         {

@@ -45,7 +45,7 @@ public class MonoPull : MonoBehaviour
         {
             node = Extend(key);
         }
-        Rigidbody rigid = node.obj.gameObject.GetComponent<Rigidbody>();
+        Rigidbody rigid = node.obj.GetComponent<Rigidbody>();
         if (rigid)
         {
             // Physics is re-enabled on reuse in case it was made kinematic earlier.
@@ -76,7 +76,7 @@ public class MonoPull : MonoBehaviour
     {
 
         // Clones are parented beside the template, so they belong to the same group.
-        GameObject lobj = Instantiate(aux[key]) as GameObject;
+        GameObject lobj = Instantiate(aux[key]);
         lobj.transform.SetParent(aux[key].transform.parent);
 
         PullNode node = new PullNode();

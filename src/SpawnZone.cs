@@ -72,7 +72,7 @@ public class SpawnZone : MonoBehaviour
 
 		var hit = new RaycastHit();
 		var ray = new Ray(p, -Vector3.up);
-		if(!Physics.Raycast(ray, out hit, 500f, (int)layer_mask))
+		if(!Physics.Raycast(ray, out hit, 500f, layer_mask))
 		{
 			return p - Vector3.up * _aux_height;
 		}
@@ -93,11 +93,11 @@ public class SpawnZone : MonoBehaviour
 		var ray2 = new Ray(transform.position, Vector3.up);
 		// Snaps to ground within 3000 below, else within 3000 above; the position is unchanged if
 		// neither hits.
-		if(Physics.Raycast(ray, out hit, 3000f, (int)layer_mask))
+		if(Physics.Raycast(ray, out hit, 3000f, layer_mask))
 		{
 			transform.position = hit.point;
 		}
-		else if(Physics.Raycast(ray2, out hit, 3000f, (int)layer_mask))
+		else if(Physics.Raycast(ray2, out hit, 3000f, layer_mask))
 		{
 			transform.position = hit.point;
 		}
