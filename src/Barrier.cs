@@ -17,7 +17,6 @@ public class Barrier : MonoBehaviour
 			var level = StaticData.BarriersOpenFromLevel[ idx ];
 			var message = string.Format("You need level {0} to pass", level);
 			MainConroller.Instance.popup.Show(message, 2f);
-			var t = coll.gameObject.transform;
 			MainConroller.Instance.OpenBariers();
 		}
 	}

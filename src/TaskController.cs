@@ -224,7 +224,7 @@ public class TaskController : MonoBehaviour
             {
                 for (int j = 0; j < line.Count; ++j)
                 {
-                    CSVTool.CSV.Cell c = CSV.GetLineByCell(list_taskAction[i], true)[j];
+                    CSVTool.CSV.Cell c = line[j];
                     if (c.AsInt != 0)
                     {
                         System.Array values = System.Enum.GetValues(typeof(Species));

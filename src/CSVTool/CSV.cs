@@ -35,13 +35,10 @@ namespace CSVTool
             {
                 get
                 {
-                    string a = "A";
-                    string n = "1";
-
-                    a = string.Empty;
+                    string a = string.Empty;
                     for (int col = (int)coordinate.x; col >= 0; col = col / 26 - 1)
                         a = Convert.ToChar(65 + col % 26) + a;
-                    n = (coordinate.y + 1).ToString();
+                    string n = (coordinate.y + 1).ToString();
                     Adress = a + n;
                     return (a + n);
                 }
