@@ -16,18 +16,18 @@ public class InterractableSercher : MonoBehaviour
     }
     void OnTriggerEnter(Collider trigger)
     {
-        IInterractable gun = trigger.GetComponent<IInterractable>();
-        if (OnObjectEnter != null && gun != null)
+        IInterractable interractable = trigger.GetComponent<IInterractable>();
+        if (OnObjectEnter != null && interractable != null)
         {
-            OnObjectEnter.Invoke(gun);
+            OnObjectEnter.Invoke(interractable);
         }
     }
     void OnTriggerExit(Collider trigger)
     {
-        IInterractable gun = trigger.GetComponent<IInterractable>();
-        if (OnObjectExit != null && gun != null)
+        IInterractable interractable = trigger.GetComponent<IInterractable>();
+        if (OnObjectExit != null && interractable != null)
         {
-            OnObjectExit.Invoke(gun);
+            OnObjectExit.Invoke(interractable);
         }
     }
 }

@@ -16,20 +16,20 @@ public class MonoPull : MonoBehaviour
     }
 
     private Dictionary<string, List<PullNode>> hash;
-    private Dictionary<string, GameObject> aux;
+    private Dictionary<string, GameObject> templates;
 
     public void Init()
     {
         Instance = this;
 
         hash = new Dictionary<string, List<PullNode>>();
-        aux = new Dictionary<string, GameObject>();
+        templates = new Dictionary<string, GameObject>();
         for (int i = 0; i < transform.childCount; i++)
         {
             Transform group = transform.GetChild(i);
             hash.Add(group.name, new List<PullNode>());
             // Child 0 is kept as the clone template and is never handed out by Pop.
-            aux.Add(group.name, group.GetChild(0).gameObject);
+            templates.Add(group.name, group.GetChild(0).gameObject);
             for (int j = 1; j < group.childCount; j++)
             {
                 hash[group.name].Add(new PullNode() { obj = group.GetChild(j).gameObject });
@@ -76,8 +76,8 @@ public class MonoPull : MonoBehaviour
     {
 
         // Clones are parented beside the template, so they belong to the same group.
-        GameObject lobj = Instantiate(aux[key]);
-        lobj.transform.SetParent(aux[key].transform.parent);
+        GameObject lobj = Instantiate(templates[key]);
+        lobj.transform.SetParent(templates[key].transform.parent);
 
         PullNode node = new PullNode();
         node.obj = lobj;

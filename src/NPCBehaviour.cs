@@ -76,9 +76,9 @@ public class NPCBehaviour : Mono3DBehaviour
 
 	private void InitSpecie()
 	{
-		var a = Enum.GetValues(typeof(Species));
+		var values = Enum.GetValues(typeof(Species));
 		var i = StaticData.SelectChance();
-		specie = (Species)a.GetValue(i);
+		specie = (Species)values.GetValue(i);
 		// Scales is indexed by the same value that picked the species, so it needs an entry for
 		// every index SelectChance can return.
 		trans.localScale = Vector3.one * Scales[i];

@@ -32,10 +32,10 @@ public class NPCScaler : MonoBehaviour
     /// </summary>
     public void Save()
     {
-        var b = System.Enum.GetValues(typeof(Species));
-        for (int i = 0; i < b.Length; i++)
+        var values = System.Enum.GetValues(typeof(Species));
+        for (int i = 0; i < values.Length; i++)
         {
-            if ((Species)b.GetValue(i) == specie)
+            if ((Species)values.GetValue(i) == specie)
             {
                 npc.Scales[i] = Scale;
                 break;
@@ -45,10 +45,10 @@ public class NPCScaler : MonoBehaviour
 
     public void SetScale()
     {
-        var b = System.Enum.GetValues(typeof(Species));
-        for (int i = 0; i < b.Length; i++)
+        var values = System.Enum.GetValues(typeof(Species));
+        for (int i = 0; i < values.Length; i++)
         {
-            if ((Species)b.GetValue(i) == specie)
+            if ((Species)values.GetValue(i) == specie)
             {
                 Scale = npc.Scales[i];
                 npc.trans.localScale = Vector3.one * Scale;

@@ -53,11 +53,11 @@ public class Sounder : MonoBehaviour {
 	{
 		// The clip is looked up by name. The first idle source plays it; when all are busy, a
 		// random source is cut off and reused.
-		var a = StaticData.Audio[name];
+		var clip = StaticData.Audio[name];
 		foreach(var s in sources) {
 			if (!s.isPlaying)
 			{
-				s.clip = a;
+				s.clip = clip;
 				s.volume = volume;
 				s.Play();
 				return;
@@ -65,18 +65,18 @@ public class Sounder : MonoBehaviour {
 		}
 
 		// Integer Random.Range excludes the upper bound, giving 0..SourcesCount-1.
-		var _s = sources[Random.Range(0, SourcesCount)];
-		_s.clip = a;
-		_s.volume = volume;
-		_s.Play();
+		var source = sources[Random.Range(0, SourcesCount)];
+		source.clip = clip;
+		source.volume = volume;
+		source.Play();
 	}
 
 	public bool IsPlaying (string name)
 	{
-		var a = StaticData.Audio[name];
+		var clip = StaticData.Audio[name];
 		foreach(var s in sources)
 		{
-			if(s.clip == a && s.isPlaying)
+			if(s.clip == clip && s.isPlaying)
 				return true;
 		}
 		return false;
