@@ -84,7 +84,7 @@ public static class Scenes
         main.water = Make("Water", null, new Vector3(0, waterLevel, 0)).transform;
         GameObject spawnSurface = Box("SpawnSurface", null, new Vector3(0, 41, 0), new Vector3(2000, 1, 2000), SpawnLayer, true).gameObject;
         Box("Bottom", null, new Vector3(0, 30, 0), new Vector3(2000, 1, 2000));
-        main.Bariers = new Transform[5];
+        main.Bariers = new Transform[StaticData.BarriersOpenFromLevel.Length];
         for (int i = 0; i < main.Bariers.Length; i++)
         {
             main.Bariers[i] = Make("Barrier" + (i + 1), null, new Vector3(0, 41, 60 + 30 * i)).transform;
@@ -297,9 +297,9 @@ public static class Scenes
             item.button = Button("Upgrade" + stat, item.transform, () => box.IncreaseStat(type)).gameObject;
             return item;
         }
-        box.Range = Item("Range", 0);
-        box.Penetration = Item("Penetration", 1);
-        box.Durability = Item("Durability", 2);
+        box.Range = Item("Range", (int)StatType.Range);
+        box.Penetration = Item("Penetration", (int)StatType.Penetration);
+        box.Durability = Item("Durability", (int)StatType.Durability);
         box.gold = Label("UpgradeGold", panel.transform);
         box.crit = Image("Crit", panel.transform);
         box.crit_locked = new Sprite();

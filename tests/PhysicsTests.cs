@@ -162,7 +162,7 @@ public class PhysicsTests
     [Fact]
     public void ABarrierStopsThePlayerAndTellsTheLevelItOpensFrom()
     {
-        main.Bariers = Enumerable.Range(0, 5).Select(i => new GameObject("Barrier" + i).transform).ToArray();
+        main.Bariers = Enumerable.Range(0, StaticData.BarriersOpenFromLevel.Length).Select(i => new GameObject("Barrier" + i).transform).ToArray();
         GameObject wall = Box("Wall", new Vector3(0, 0, 10), new Vector3(20, 20, 1));
         wall.transform.SetParent(main.Bariers[1]);
         wall.AddComponent<Barrier>();
