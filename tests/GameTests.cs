@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job, through the example's scenes and the runner as the example joins them.
+/// The game's features, each through the example's scenes and the runner as the example joins them.
 /// </summary>
 public class GameTests
 {
